@@ -1,0 +1,205 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// One test for each job of the game, played through the frame loop.
+/// </summary>
+public class JobTests
+{
+    private const string About = "https://portal.example/Pg/Index/PgF-PgFGP_SeaBattleAbout-GP";
+
+    private const string Portal = "https://portal.example/GP/GamePortal/index.html";
+
+    [Fact]
+    public void StartBuildsTheSceneOrReportsTheMissingCamera()
+    {
+        Scene.Start();
+        for (int x = 0; x < 10; x++)
+        {
+            for (int y = 0; y < 10; y++)
+            {
+                Vector3 p1 = GameObject.Find("P1:" + x + y).transform.position;
+                Vector3 p2 = GameObject.Find("P2:" + x + y).transform.position;
+                Assert.Equal(-2f + (0.46f * x), p1.x, 4);
+                Assert.Equal(4.05f - (0.46f * y), p1.y, 4);
+                Assert.Equal(-2f + (0.46f * x), p2.x, 4);
+                Assert.Equal(-0.6f - (0.46f * y), p2.y, 4);
+                Assert.Equal(GO.ColorWhite, Scene.ColorOf("P1:" + x + y));
+            }
+        }
+        Assert.All(new[] { "backspace", "question", "refr", "ver0", "ver1", "ver2" }, name => Assert.NotNull(GameObject.Find(name)));
+        Assert.Equal("00", Scene.Counter());
+        Assert.Equal(GO.ColorDarkBlue, Scene.ColorOf("line"));
+        Camera camera = Camera.main;
+        Assert.True(camera.orthographic);
+        Assert.Equal(CameraClearFlags.SolidColor, camera.clearFlags);
+        Assert.Equal(GO.Color_bg, camera.backgroundColor);
+        Assert.Equal(-10f, camera.transform.position.z);
+        Assert.Equal("", Scene.Errors.ToString());
+
+        Scene.Start(camera: false);
+        Assert.Null(GameObject.Find("P1:00"));
+        Assert.Null(GameObject.Find("backspace"));
+        Assert.Single(Scene.Errors.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries), line => line.Contains("Start"));
+    }
+
+    [Fact]
+    public void ALegalFleetIsPlacedAndAccepted()
+    {
+        Scene.Start();
+        Scene.PlaceFleet(Res.pack);
+        Assert.All(Res.pack.Take(20), cell => Assert.Equal(GO.ColorClick, Scene.ColorOf("P1", cell)));
+        Scene.Click("P2", 0, 0);
+        Assert.Equal("01", Scene.Counter());
+        Assert.Equal(GO.ColorDarkViolet, Scene.ColorOf("line"));
+    }
+
+    [Fact]
+    public void AShotHitsOrMissesAndIsCounted()
+    {
+        int record = Scene.Record(3);
+        Scene.Start(3);
+        Scene.PlaceFleet(Res.pack);
+        byte hit = Res.pack[record];
+        byte miss = (byte)Enumerable.Range(0, 100).First(c => !Res.pack.Skip(record).Take(20).Contains((byte)c));
+        Scene.Click("P2", hit);
+        Assert.Equal(GO.ColorDarkViolet, Scene.ColorOf("P2", hit));
+        Assert.Equal("red", Scene.MarkerOn("P2", hit));
+        Scene.Click("P2", miss);
+        Assert.Equal(GO.ColorWhite, Scene.ColorOf("P2", miss));
+        Assert.Equal("sun", Scene.MarkerOn("P2", miss));
+        Assert.Equal("02", Scene.Counter());
+    }
+
+    [Fact]
+    public void TheComputerRepliesOncePerShotAndWinsAtTwentyHits()
+    {
+        int record = Scene.Record(5);
+        Scene.Start(5);
+        Scene.PlaceFleet(Res.pack);
+        int[] misses = Enumerable.Range(0, 100).Where(c => !Res.pack.Skip(record).Take(20).Contains((byte)c)).ToArray();
+        int shots = 0;
+        do
+        {
+            Scene.Click("P2", misses[shots++]);
+            Assert.Equal(shots, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
+        }
+        while (!Scene.ColorOf("line").Equals(GO.ColorDarkBlue));
+        Assert.Equal(20, Scene.Markers("P1", "red"));
+        Assert.All(Res.pack.Take(20), cell => Assert.Equal("red", Scene.MarkerOn("P1", cell)));
+        string counter = Scene.Counter();
+        Scene.Click("P2", misses[shots]);
+        Assert.Equal(counter, Scene.Counter());
+        Assert.Null(Scene.MarkerOn("P2", misses[shots]));
+    }
+
+    [Fact]
+    public void ThePlayerWinsWhenTheHiddenFleetIsSunk()
+    {
+        int record = Scene.Record(7);
+        Scene.Start(7);
+        Scene.PlaceFleet(Res.pack);
+        for (int i = record; i < record + 20; i++)
+        {
+            Assert.Null(GameObject.Find("win"));
+            Scene.Click("P2", Res.pack[i]);
+        }
+        Assert.NotNull(GameObject.Find("win"));
+        Assert.Equal("20", Scene.Counter());
+        Scene.Click("P2", Enumerable.Range(0, 100).First(c => !Res.pack.Skip(record).Take(20).Contains((byte)c)));
+        Assert.Equal("20", Scene.Counter());
+    }
+
+    [Fact]
+    public void RestartEmptiesTheBoardAndAllowsANewFleet()
+    {
+        int record = Scene.Record(7);
+        Scene.Start(7);
+        Scene.PlaceFleet(Res.pack);
+        for (int i = record; i < record + 20; i++)
+        {
+            Scene.Click("P2", Res.pack[i]);
+        }
+        EngineLoop.Click(540, 960);
+        Scene.Frames(0.5f);
+        for (int cell = 0; cell < 100; cell++)
+        {
+            Assert.Equal(GO.ColorWhite, Scene.ColorOf("P1", cell));
+            Assert.Equal(GO.ColorWhite, Scene.ColorOf("P2", cell));
+            Assert.Null(Scene.MarkerOn("P1", cell));
+            Assert.Null(Scene.MarkerOn("P2", cell));
+        }
+        Assert.Equal("00", Scene.Counter());
+        Assert.Equal(GO.ColorDarkBlue, Scene.ColorOf("line"));
+        Assert.Null(GameObject.Find("win"));
+        Scene.PlaceFleet(Res.pack, 20);
+        Scene.Click("P2", 0, 0);
+        Assert.Equal("01", Scene.Counter());
+        Assert.Equal(1, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
+    }
+
+    [Fact]
+    public void ButtonsAndKeysOpenTheAboutAndPortalPages()
+    {
+        Scene.Start();
+        EngineLoop.Click(420, 960);
+        Scene.Frames(0.5f);
+        EngineLoop.Key(KeyCode.Question);
+        Scene.Frames(0.5f);
+        EngineLoop.Click(300, 960);
+        Scene.Frames(0.5f);
+        EngineLoop.Key(KeyCode.Backspace);
+        Scene.Frames(0.5f);
+        Assert.Equal(new[] { About, About, Portal, Portal }, Application.asked);
+    }
+
+    [Fact]
+    public void EscapeAndQAskToQuit()
+    {
+        Scene.Start();
+        EngineLoop.Key(KeyCode.Escape);
+        EngineLoop.Frame(Scene.Frame);
+        EngineLoop.Key(KeyCode.Q);
+        EngineLoop.Frame(Scene.Frame);
+        Assert.Equal(new[] { "Quit", "Quit" }, Application.asked);
+    }
+
+    [Fact]
+    public void TouchesCountInTheirBeganPhaseAndPressedButtonsWait()
+    {
+        Scene.Start();
+        EngineLoop.Touch(300, 905, TouchPhase.Moved);
+        Scene.Frames(0.5f);
+        Assert.Equal(GO.ColorWhite, Scene.ColorOf("P1:00"));
+        EngineLoop.Touch(300, 905, TouchPhase.Began);
+        Scene.Frames(0.5f);
+        Assert.Equal(GO.ColorClick, Scene.ColorOf("P1:00"));
+
+        EngineLoop.Click(420, 960);
+        EngineLoop.Frame(Scene.Frame);
+        Assert.Equal(1.7f / 1.3f, GameObject.Find("question").transform.localScale.x, 4);
+        EngineLoop.Click(420, 960);
+        Scene.Frames(0.1f);
+        Assert.Single(Application.asked);
+        Scene.Frames(0.3f);
+        Assert.Equal(1.7f, GameObject.Find("question").transform.localScale.x, 4);
+
+        EngineLoop.Click(50, 50);
+        Scene.Frames(0.5f);
+        Assert.Single(Application.asked);
+        Assert.Equal("", Scene.Errors.ToString());
+    }
+
+    [Fact]
+    public void AnErrorInUpdateIsReportedOnce()
+    {
+        Scene.Start(camera: false);
+        for (int i = 0; i < 3; i++)
+        {
+            EngineLoop.Click(300, 905);
+            EngineLoop.Frame(Scene.Frame);
+        }
+        Assert.Single(Scene.Errors.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries), line => line.Contains("Update"));
+    }
+}
