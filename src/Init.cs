@@ -441,6 +441,7 @@ public class Init : MonoBehaviour
                 // fleet check stop counting it.
                 GO.SetSprite(GO.ColorWhite, Ccell.k as GameObject);
                 Ccell.t = null;
+                MarkErrCellPanel1();
             }
         }
     }
@@ -2898,17 +2899,17 @@ public class Init : MonoBehaviour
                         recommCoordAdd1 = (byte)(tagretCoord + 10);
                     }
                 }
-                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 1), CLstCoordAnswerRecomm))
                 {
-                    recommCoord = (byte)(tagretCoord + 10);
+                    recommCoord = (byte)(tagretCoord + 1);
                     if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
                     {
                         recommCoordAdd1 = (byte)(tagretCoord + 10);
                     }
                 }
-                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 1), CLstCoordAnswerRecomm))
+                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
                 {
-                    recommCoord = (byte)(tagretCoord + 1);
+                    recommCoord = (byte)(tagretCoord + 10);
                 }
             }
         }
