@@ -1865,13 +1865,11 @@ public class Init : MonoBehaviour
                         if (baAnswer[System.Convert.ToByte((x - 1).ToString() + (y - 1).ToString())] == 255)
                         {
                             MarkAnswer(System.Convert.ToByte((x - 1).ToString() + (y - 1).ToString()));
-                            LstUnknow.Add(System.Convert.ToByte(x.ToString() + y.ToString()));
                         }
 
                         if (baAnswer[System.Convert.ToByte((x - 1).ToString() + (y + 1).ToString())] == 255)
                         {
                             MarkAnswer(System.Convert.ToByte((x - 1).ToString() + (y + 1).ToString()));
-                            LstUnknow.Add(System.Convert.ToByte(x.ToString() + y.ToString()));
                         }
                         
                         if (y < 6)

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -75,19 +76,23 @@ public class JobTests
     [Fact]
     public void TheComputerRepliesOncePerShotAndWinsAtTwentyHits()
     {
-        int record = Scene.Record(5);
-        Scene.Start(5);
-        Scene.PlaceFleet(Res.pack);
+        // In this game a wrong deduction once ruled out a ship cell, and the computer's turn never ended.
+        int record = Scene.Record(195);
+        Scene.Start(195);
+        Scene.PlaceFleet(Res.pack, 60);
         int[] misses = Enumerable.Range(0, 100).Where(c => !Res.pack.Skip(record).Take(20).Contains((byte)c)).ToArray();
         int shots = 0;
-        do
+        Assert.True(Task.Run(() =>
         {
-            Scene.Click("P2", misses[shots++]);
-            Assert.Equal(shots, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
-        }
-        while (!Scene.ColorOf("line").Equals(GO.ColorDarkBlue));
+            do
+            {
+                Scene.Click("P2", misses[shots++]);
+                Assert.Equal(shots, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
+            }
+            while (!Scene.ColorOf("line").Equals(GO.ColorDarkBlue));
+        }).Wait(30000));
         Assert.Equal(20, Scene.Markers("P1", "red"));
-        Assert.All(Res.pack.Take(20), cell => Assert.Equal("red", Scene.MarkerOn("P1", cell)));
+        Assert.All(Res.pack.Skip(60).Take(20), cell => Assert.Equal("red", Scene.MarkerOn("P1", cell)));
         string counter = Scene.Counter();
         Scene.Click("P2", misses[shots]);
         Assert.Equal(counter, Scene.Counter());
