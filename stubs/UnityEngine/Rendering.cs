@@ -92,8 +92,6 @@ namespace UnityEngine
 
         public Rect rect;
 
-        public Vector2 pivot;
-
         public float pixelsPerUnit;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
@@ -102,7 +100,6 @@ namespace UnityEngine
             {
                 texture = texture,
                 rect = rect,
-                pivot = pivot,
                 pixelsPerUnit = pixelsPerUnit,
             };
         }

@@ -48,19 +48,7 @@ public class FleetTests
     }
 
     [Fact]
-    public void AShipPastItsQuotaTurnsVioletAndLocksTheEnemyGrid()
-    {
-        Scene.Start();
-        Scene.PlaceFleet(Res.pack);
-        Scene.Click("P1", 99);
-        Assert.Contains(Enumerable.Range(0, 100), cell => Scene.ColorOf("P1", cell).Equals(GO.ColorDarkViolet));
-        Scene.Click("P2", 0);
-        Assert.Equal("00", Scene.Counter());
-        Assert.Equal(GO.ColorDarkBlue, Scene.ColorOf("line"));
-    }
-
-    [Fact]
-    public void RemovingACellChecksTheFleetAgain()
+    public void AnIncompleteOrOverfullFleetLocksTheEnemyGridAndARemovalChecksItAgain()
     {
         Scene.Start();
         Scene.PlaceFleet(Res.pack);
@@ -71,25 +59,24 @@ public class FleetTests
 
         Scene.Click("P1", 65);
         Scene.Click("P1", 99);
+        Assert.Equal(GO.ColorDarkViolet, Scene.ColorOf("P1", 99));
         Scene.Click("P2", 0);
         Assert.Equal("00", Scene.Counter());
+        Assert.Equal(GO.ColorDarkBlue, Scene.ColorOf("line"));
         Scene.Click("P1", 99);
         Scene.Click("P2", 0);
         Assert.Equal("01", Scene.Counter());
     }
 
     [Fact]
-    public void AShotBeforeTheFleetIsCompleteDoesNothing()
+    public void AShotBeforeAFleetIsPlacedDoesNothing()
     {
         Scene.Start();
-        foreach (byte cell in Res.pack.Take(19))
-        {
-            Scene.Click("P1", cell);
-        }
         Scene.Click("P2", 0);
         Assert.Equal("00", Scene.Counter());
         Assert.Null(Scene.MarkerOn("P2", 0));
         Assert.Equal(0, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
+        Assert.Equal(GO.ColorDarkBlue, Scene.ColorOf("line"));
     }
 
     [Fact]

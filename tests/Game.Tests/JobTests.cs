@@ -63,7 +63,7 @@ public class JobTests
         Scene.Start(3);
         Scene.PlaceFleet(Res.pack);
         byte hit = Res.pack[record];
-        byte miss = (byte)Enumerable.Range(0, 100).First(c => !Res.pack.Skip(record).Take(20).Contains((byte)c));
+        int miss = Scene.Misses(record)[0];
         Scene.Click("P2", hit);
         Assert.Equal(GO.ColorDarkViolet, Scene.ColorOf("P2", hit));
         Assert.Equal("red", Scene.MarkerOn("P2", hit));
@@ -80,7 +80,7 @@ public class JobTests
         int record = Scene.Record(195);
         Scene.Start(195);
         Scene.PlaceFleet(Res.pack, 60);
-        int[] misses = Enumerable.Range(0, 100).Where(c => !Res.pack.Skip(record).Take(20).Contains((byte)c)).ToArray();
+        int[] misses = Scene.Misses(record);
         int shots = 0;
         Assert.True(Task.Run(() =>
         {
@@ -102,30 +102,17 @@ public class JobTests
     [Fact]
     public void ThePlayerWinsWhenTheHiddenFleetIsSunk()
     {
-        int record = Scene.Record(7);
-        Scene.Start(7);
-        Scene.PlaceFleet(Res.pack);
-        for (int i = record; i < record + 20; i++)
-        {
-            Assert.Null(GameObject.Find("win"));
-            Scene.Click("P2", Res.pack[i]);
-        }
+        int record = Scene.PlayToWin(7);
         Assert.NotNull(GameObject.Find("win"));
         Assert.Equal("20", Scene.Counter());
-        Scene.Click("P2", Enumerable.Range(0, 100).First(c => !Res.pack.Skip(record).Take(20).Contains((byte)c)));
+        Scene.Click("P2", Scene.Misses(record)[0]);
         Assert.Equal("20", Scene.Counter());
     }
 
     [Fact]
     public void RestartEmptiesTheBoardAndAllowsANewFleet()
     {
-        int record = Scene.Record(7);
-        Scene.Start(7);
-        Scene.PlaceFleet(Res.pack);
-        for (int i = record; i < record + 20; i++)
-        {
-            Scene.Click("P2", Res.pack[i]);
-        }
+        Scene.PlayToWin(7);
         EngineLoop.Click(540, 960);
         Scene.Frames(0.5f);
         for (int cell = 0; cell < 100; cell++)

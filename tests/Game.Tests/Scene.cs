@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -85,12 +86,36 @@ internal static class Scene
     }
 
     /// <summary>
+    /// A game with this seed, the first fleet of Res.pack placed, and every cell of the hidden
+    /// fleet hit. Returns the hidden fleet's index in Res.pack.
+    /// </summary>
+    public static int PlayToWin(int seed)
+    {
+        int record = Record(seed);
+        Start(seed);
+        PlaceFleet(Res.pack);
+        for (int i = record; i < record + 20; i++)
+        {
+            Click("P2", Res.pack[i]);
+        }
+        return record;
+    }
+
+    /// <summary>
     /// The record of Res.pack that the first shot draws for this seed.
     /// </summary>
     public static int Record(int seed)
     {
         UnityEngine.Random.InitState(seed);
         return UnityEngine.Random.Range(0, Res.pack.Length / 20) * 20;
+    }
+
+    /// <summary>
+    /// The cells, in order, that are not in the record at this index of Res.pack.
+    /// </summary>
+    public static int[] Misses(int record)
+    {
+        return Enumerable.Range(0, 100).Where(c => !Res.pack.Skip(record).Take(20).Contains((byte)c)).ToArray();
     }
 
     public static Color ColorOf(string name)
