@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: scene objects and their components.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
