@@ -74,7 +74,7 @@ public class JobTests
     }
 
     [Fact]
-    public void TheComputerRepliesOncePerShotAndWinsAtTwentyHits()
+    public async Task TheComputerRepliesOncePerShotAndWinsAtTwentyHits()
     {
         // In this game a wrong deduction once ruled out a ship cell, and the computer's turn never ended.
         int record = Scene.Record(195);
@@ -82,7 +82,7 @@ public class JobTests
         Scene.PlaceFleet(Res.pack, 60);
         int[] misses = Scene.Misses(record);
         int shots = 0;
-        Assert.True(Task.Run(() =>
+        Task game = Task.Run(() =>
         {
             do
             {
@@ -90,7 +90,9 @@ public class JobTests
                 Assert.Equal(shots, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
             }
             while (!Scene.ColorOf("line").Equals(GO.ColorDarkBlue));
-        }).Wait(30000));
+        });
+        Assert.Same(game, await Task.WhenAny(game, Task.Delay(30000)));
+        await game;
         Assert.Equal(20, Scene.Markers("P1", "red"));
         Assert.All(Res.pack.Skip(60).Take(20), cell => Assert.Equal("red", Scene.MarkerOn("P1", cell)));
         string counter = Scene.Counter();
