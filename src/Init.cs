@@ -3274,6 +3274,8 @@ public class Init : MonoBehaviour
         ClearAnswer();
         recommCoord = 255;
         recommCoordAdd1 = 255;
+        recommCoordAdd2 = 255;
+        recommCoordAdd3 = 255;
         last_tagretCoord = -1;
     }
 

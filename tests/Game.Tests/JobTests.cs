@@ -114,7 +114,7 @@ public class JobTests
     [Fact]
     public void RestartEmptiesTheBoardAndAllowsANewFleet()
     {
-        Scene.PlayToWin(7);
+        Scene.PlayToWin(6);
         EngineLoop.Click(540, 960);
         Scene.Frames(0.5f);
         for (int cell = 0; cell < 100; cell++)
@@ -128,9 +128,29 @@ public class JobTests
         Assert.Equal(GO.ColorDarkBlue, Scene.ColorOf("line"));
         Assert.Null(GameObject.Find("win"));
         Scene.PlaceFleet(Res.pack, 20);
+        UnityEngine.Random.InitState(6);
         Scene.Click("P2", 0, 0);
         Assert.Equal("01", Scene.Counter());
         Assert.Equal(1, Scene.Markers("P1", "red") + Scene.Markers("P1", "sun"));
+        // The last game left cells in the computer's queue. With the same random numbers, the
+        // new game's replies are those of a fresh start.
+        string[] restarted = Replies();
+        Scene.Start(6);
+        Scene.PlaceFleet(Res.pack, 20);
+        Scene.Click("P2", 0, 0);
+        Assert.Equal(restarted, Replies());
+    }
+
+    /// <summary>
+    /// Six more shots, then the marker on each cell of the player's grid.
+    /// </summary>
+    private static string[] Replies()
+    {
+        for (int i = 1; i < 7; i++)
+        {
+            Scene.Click("P2", Scene.Misses(0)[i]);
+        }
+        return Enumerable.Range(0, 100).Select(cell => Scene.MarkerOn("P1", cell)).ToArray();
     }
 
     [Fact]
