@@ -130,7 +130,7 @@ public class Init : MonoBehaviour
     /// </summary>
     private static byte recommCoordAdd3 = 255;
 
-    private static int last_tagretCoord = -1;
+    private static int last_targetCoord = -1;
 
     private static bool fErrorUpdate = false;
 
@@ -146,7 +146,7 @@ public class Init : MonoBehaviour
 
     private static string stage = null;
 
-    private static int tagretCoord = -1;
+    private static int targetCoord = -1;
 
     private void Awake()
     {
@@ -385,12 +385,12 @@ public class Init : MonoBehaviour
     {
         OptimizeAnswer();
 
-        if (tagretCoord != -1)
+        if (targetCoord != -1)
         {
-            last_tagretCoord = tagretCoord;
+            last_targetCoord = targetCoord;
         }
 
-        RecommCoord(tagretCoord);
+        RecommCoord(targetCoord);
 
         stage = "3";
     }
@@ -1356,9 +1356,9 @@ public class Init : MonoBehaviour
             {
                 i1 = recommCoord;
                 recommCoord = 255;
-                last_tagretCoord = -1;
+                last_targetCoord = -1;
             }
-            else if (last_tagretCoord != -1)
+            else if (last_targetCoord != -1)
             {
                 int i = UnityEngine.Random.Range(0, 4);
                 // Random.Range with int bounds excludes the upper bound, so i is 0..3 and the step
@@ -1367,19 +1367,19 @@ public class Init : MonoBehaviour
                 int i2 = UnityEngine.Random.Range(2, 4);
                 if (i == 0)
                 {
-                    i1 = last_tagretCoord + i2;
+                    i1 = last_targetCoord + i2;
                 }
                 else if (i == 1)
                 {
-                    i1 = last_tagretCoord - i2;
+                    i1 = last_targetCoord - i2;
                 }
                 else if (i == 2)
                 {
-                    i1 = last_tagretCoord + (i2 * 10);
+                    i1 = last_targetCoord + (i2 * 10);
                 }
                 else if (i == 3)
                 {
-                    i1 = last_tagretCoord - (i2 * 10);
+                    i1 = last_targetCoord - (i2 * 10);
                 }
                 // Steps that leave 0..99 fall back to a random cell, since baAnswer has only 100
                 // entries.
@@ -1387,7 +1387,7 @@ public class Init : MonoBehaviour
                 {
                     i1 = UnityEngine.Random.Range(0, 100);
                 }
-                last_tagretCoord = -1;
+                last_targetCoord = -1;
             }
             else
             {
@@ -1407,7 +1407,7 @@ public class Init : MonoBehaviour
         // SearchCellPanel1 returns only a cell the player placed (t != null). A non-null result is
         // therefore a hit on the friendly fleet.
         GameCell Ccell = SearchCellPanel1(s1);
-        tagretCoord = -1;
+        targetCoord = -1;
         if (Ccell != null)
         {
             SetHeapRed(PosBal);
@@ -1415,9 +1415,9 @@ public class Init : MonoBehaviour
             // OptimizeAnswer. CheckAnswer, CreateBAtargetLstCoordAnswerRecomm and
             // IsFreeCoordAnswerRecomm all depend on these values.
             baAnswer[i1] = 0;
-            // tagretCoord is set only on a hit. Stage2 copies it to last_tagretCoord and passes it
+            // targetCoord is set only on a hit. Stage2 copies it to last_targetCoord and passes it
             // to RecommCoord, which queues the neighbours of the hit.
-            tagretCoord = i1;
+            targetCoord = i1;
         }
         else
         {
@@ -2798,7 +2798,7 @@ public class Init : MonoBehaviour
     /// +1 and counted by length in i1..i4. New neighbours are queued only while the counts show
     /// fewer than one four, two threes or three twos.
     /// </summary>
-    private static void RecommCoord(int tagretCoord)
+    private static void RecommCoord(int targetCoord)
     {
         GameCell CLstCoordAnswerRecomm = CreateCLstCoordAnswerRecomm();
 
@@ -2833,14 +2833,14 @@ public class Init : MonoBehaviour
 
         // When there is no new hit, the queue moves up one slot: Add1 becomes the next shot, Add2
         // and Add3 move up, and 255 fills the end.
-        if (recommCoordAdd1 != 255 && tagretCoord == -1)
+        if (recommCoordAdd1 != 255 && targetCoord == -1)
         {
             recommCoord = recommCoordAdd1;
             recommCoordAdd1 = recommCoordAdd2;
             recommCoordAdd2 = recommCoordAdd3;
             recommCoordAdd3 = 255;
         }
-        else if (tagretCoord != -1)
+        else if (targetCoord != -1)
         {
             // The neighbours are queued in the order -10, -1, +1, +10. recommCoord takes the first
             // free one and Add1..Add3 take the rest in the same order.
@@ -2849,65 +2849,65 @@ public class Init : MonoBehaviour
                 // Casting a negative value to byte wraps it. For example, 5 - 10 = -5 becomes 251,
                 // which no cell index matches, so IsFreeCoordAnswerRecomm returns false and the
                 // off-grid neighbour is skipped.
-                if (IsFreeCoordAnswerRecomm((byte)(tagretCoord - 10), CLstCoordAnswerRecomm))
+                if (IsFreeCoordAnswerRecomm((byte)(targetCoord - 10), CLstCoordAnswerRecomm))
                 {
-                    recommCoord = (byte)(tagretCoord - 10);
-                    if (IsFreeCoordAnswerRecomm((byte)(tagretCoord - 1), CLstCoordAnswerRecomm))
+                    recommCoord = (byte)(targetCoord - 10);
+                    if (IsFreeCoordAnswerRecomm((byte)(targetCoord - 1), CLstCoordAnswerRecomm))
                     {
-                        recommCoordAdd1 = (byte)(tagretCoord - 1);
-                        if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 1), CLstCoordAnswerRecomm))
+                        recommCoordAdd1 = (byte)(targetCoord - 1);
+                        if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 1), CLstCoordAnswerRecomm))
                         {
-                            recommCoordAdd2 = (byte)(tagretCoord + 1);
-                            if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                            recommCoordAdd2 = (byte)(targetCoord + 1);
+                            if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                             {
-                                recommCoordAdd3 = (byte)(tagretCoord + 10);
+                                recommCoordAdd3 = (byte)(targetCoord + 10);
                             }
                         }
-                        else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                        else if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                         {
-                            recommCoordAdd2 = (byte)(tagretCoord + 10);
+                            recommCoordAdd2 = (byte)(targetCoord + 10);
                         }
                     }
-                    else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 1), CLstCoordAnswerRecomm))
+                    else if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 1), CLstCoordAnswerRecomm))
                     {
-                        recommCoordAdd1 = (byte)(tagretCoord + 1);
-                        if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                        recommCoordAdd1 = (byte)(targetCoord + 1);
+                        if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                         {
-                            recommCoordAdd2 = (byte)(tagretCoord + 10);
+                            recommCoordAdd2 = (byte)(targetCoord + 10);
                         }
                     }
-                    else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                    else if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                     {
-                        recommCoordAdd1 = (byte)(tagretCoord + 10);
+                        recommCoordAdd1 = (byte)(targetCoord + 10);
                     }
                 }
-                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord - 1), CLstCoordAnswerRecomm))
+                else if (IsFreeCoordAnswerRecomm((byte)(targetCoord - 1), CLstCoordAnswerRecomm))
                 {
-                    recommCoord = (byte)(tagretCoord - 1);
-                    if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 1), CLstCoordAnswerRecomm))
+                    recommCoord = (byte)(targetCoord - 1);
+                    if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 1), CLstCoordAnswerRecomm))
                     {
-                        recommCoordAdd1 = (byte)(tagretCoord + 1);
-                        if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                        recommCoordAdd1 = (byte)(targetCoord + 1);
+                        if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                         {
-                            recommCoordAdd2 = (byte)(tagretCoord + 10);
+                            recommCoordAdd2 = (byte)(targetCoord + 10);
                         }
                     }
-                    else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                    else if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                     {
-                        recommCoordAdd1 = (byte)(tagretCoord + 10);
+                        recommCoordAdd1 = (byte)(targetCoord + 10);
                     }
                 }
-                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 1), CLstCoordAnswerRecomm))
+                else if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 1), CLstCoordAnswerRecomm))
                 {
-                    recommCoord = (byte)(tagretCoord + 1);
-                    if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                    recommCoord = (byte)(targetCoord + 1);
+                    if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                     {
-                        recommCoordAdd1 = (byte)(tagretCoord + 10);
+                        recommCoordAdd1 = (byte)(targetCoord + 10);
                     }
                 }
-                else if (IsFreeCoordAnswerRecomm((byte)(tagretCoord + 10), CLstCoordAnswerRecomm))
+                else if (IsFreeCoordAnswerRecomm((byte)(targetCoord + 10), CLstCoordAnswerRecomm))
                 {
-                    recommCoord = (byte)(tagretCoord + 10);
+                    recommCoord = (byte)(targetCoord + 10);
                 }
             }
         }
@@ -3276,7 +3276,7 @@ public class Init : MonoBehaviour
         recommCoordAdd1 = 255;
         recommCoordAdd2 = 255;
         recommCoordAdd3 = 255;
-        last_tagretCoord = -1;
+        last_targetCoord = -1;
     }
 
     private static void Win()
