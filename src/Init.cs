@@ -859,7 +859,7 @@ public class Init : MonoBehaviour
     private static void MarkErrCellPanel1()
     {
         byte[] baMarked = new byte[100];
-        int iv = 0;
+        int i1 = 0;
         int i2 = 0;
         int i3 = 0;
         int i4 = 0;
@@ -999,13 +999,13 @@ public class Init : MonoBehaviour
                         }
                         else if (Is1CellPanel1(x1, y1, baMarked))
                         {
-                            if (iv == 4)
+                            if (i1 == 4)
                             {
                                 GO.SetSprite(GO.ColorDarkViolet, C1.k as GameObject);
                                 fx = true;
                                 break;
                             }
-                            iv++;
+                            i1++;
                         }
                     }
                     else if (y1 == 7)
@@ -1032,13 +1032,13 @@ public class Init : MonoBehaviour
                         }
                         else if (Is1CellPanel1(x1, y1, baMarked))
                         {
-                            if (iv == 4)
+                            if (i1 == 4)
                             {
                                 GO.SetSprite(GO.ColorDarkViolet, C1.k as GameObject);
                                 fx = true;
                                 break;
                             }
-                            iv++;
+                            i1++;
                         }
                     }
                     else if (y1 == 8)
@@ -1055,26 +1055,26 @@ public class Init : MonoBehaviour
                         }
                         else if (Is1CellPanel1(x1, y1, baMarked))
                         {
-                            if (iv == 4)
+                            if (i1 == 4)
                             {
                                 GO.SetSprite(GO.ColorDarkViolet, C1.k as GameObject);
                                 fx = true;
                                 break;
                             }
-                            iv++;
+                            i1++;
                         }
                     }
                     else if (y1 == 9)
                     {
                         if (Is1CellPanel1(x1, y1, baMarked))
                         {
-                            if (iv == 4)
+                            if (i1 == 4)
                             {
                                 GO.SetSprite(GO.ColorDarkViolet, C1.k as GameObject);
                                 fx = true;
                                 break;
                             }
-                            iv++;
+                            i1++;
                         }
                     }
                 }
@@ -1089,7 +1089,7 @@ public class Init : MonoBehaviour
 
         // Missing ships fail as well as extra ones, so a partial fleet also gives "Error" and
         // keeps the enemy grid locked.
-        if (iv == 4 && i2 == 3 && i3 == 2 && i4 == 1 && !fx)
+        if (i1 == 4 && i2 == 3 && i3 == 2 && i4 == 1 && !fx)
         {
             CPanel1.text = "OK";
         }
